@@ -169,13 +169,7 @@ public class StatePlay : Process
     {
         currentskin = newSkin;
 
-
-
-        foreach (var texture in SkinList)
-        {
-            caps.mainTexture = texture;
-
-        }
+        caps.mainTexture = SkinList[(int)newSkin];
 
     }
 

@@ -23,15 +23,10 @@ public class StateVictory : Process
     public GameObject Bill;
 
     /// <summary>
-    /// Start runs once, so the total and intro animations reflect the first victory only; later
-    /// enables just rebuild the objectives.
+    /// Start runs once, so the intro animations play on the first victory only.
     /// </summary>
     void Start()
     {
-        // Reads the score at this moment; later changes are not shown.
-        Total.text = stPlay.score.ToString();
-
-
         iTween.ScaleFrom(Victory, iTween.Hash(
             "scale", new Vector3(0, 0, 0),
             "delay", 0.5f,
@@ -98,11 +93,12 @@ public class StateVictory : Process
     }
 
     /// <summary>
-    /// The objectives list must already be assigned by StatePlay before this runs, or the loop has
-    /// nothing to iterate.
+    /// Each enable shows this victory's total. The objectives list must already be assigned by
+    /// StatePlay before this runs, or the loop has nothing to iterate.
     /// </summary>
     void OnEnable()
     {
+        Total.text = stPlay.score.ToString();
         RefreshObjectives();
     }
 

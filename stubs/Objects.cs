@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name { get; set; }
+        public virtual string name { get; set; }
 
         public override string ToString() => name;
 
@@ -111,6 +111,12 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
+
+        public override string name
+        {
+            get => gameObject.name;
+            set => gameObject.name = value;
+        }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }

@@ -34,9 +34,10 @@ public static class Launch
         Host.Frame();
     }
 
-    /// <summary>Plays the level: the play screen with its Start run, and the arena's level loaded.</summary>
+    /// <summary>Plays the level from the level select: the play screen with its Start run.</summary>
     public static StatePlay Play(int level)
     {
+        StateMachine.Instance.SetState(StateMachine.STATE.LEVEL);
         StatePlay.CurrentLevel = level;
         Show(StateMachine.STATE.PLAY);
         return Screen<StatePlay>();
