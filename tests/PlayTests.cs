@@ -294,6 +294,7 @@ public class PlayTests
         Play(0);
         var shake = Find("Camera 3D").GetComponent<Shake>();
         var start = shake.transform.position;
+        shake.curve = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 1));
         shake.start = true;
         Host.Frame();
         Host.Frame();
