@@ -2,6 +2,7 @@
 // real classes, inactive, registers the Levels asset under "Levels", switches the scene on and runs the
 // [RuntimeInitializeOnLoadMethod] methods. Art and sound are blank placeholders.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
@@ -298,6 +299,14 @@ public static class GameScene
         var source = Make(name, parent).AddComponent<AudioSource>();
         source.clip = clip == null ? null : new AudioClip { name = clip };
         return source;
+    }
+
+    public static T Screen<T>() where T : Process => StateMachine.Instance.ProcessList.OfType<T>().First();
+
+    /// <summary>The states of the screens that show.</summary>
+    public static StateMachine.STATE[] Shown()
+    {
+        return StateMachine.Instance.ProcessList.Where(p => p.gameObject.activeSelf).Select(p => p.State).ToArray();
     }
 
     static GameObject Make(string name, GameObject parent, Vector3 position = default, bool active = true)

@@ -1,7 +1,7 @@
 // The start: loads the scene as the engine would, then plays one round as a player would click, printing which
 // screen shows and the score at each step.
-using System.Linq;
 using UnityEngine;
+using static GameScene;
 
 public static class Program
 {
@@ -46,11 +46,8 @@ public static class Program
         Debug.Log("level 0 cell shows " + (cell.success.activeSelf ? "won" : "not won"));
     }
 
-    static T Screen<T>() where T : Process => StateMachine.Instance.ProcessList.OfType<T>().First();
-
     static void Step(string what)
     {
-        var shown = StateMachine.Instance.ProcessList.Where(p => p.gameObject.activeSelf).Select(p => p.State);
-        Debug.Log($"[{what}] screen: {string.Join(", ", shown)}, score: {Screen<StatePlay>().score}");
+        Debug.Log($"[{what}] screen: {string.Join(", ", Shown())}, score: {Screen<StatePlay>().score}");
     }
 }

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameScene;
 
 // The game keeps static state (StateMachine.Instance, StatePlay's flags, Data), so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,13 +17,6 @@ public static class Launch
         StatePlay.CurrentLevel = 0;
         GameScene.Load();
         Host.Frame();
-    }
-
-    public static T Screen<T>() where T : Process => StateMachine.Instance.ProcessList.OfType<T>().First();
-
-    public static StateMachine.STATE[] Shown()
-    {
-        return StateMachine.Instance.ProcessList.Where(p => p.gameObject.activeSelf).Select(p => p.State).ToArray();
     }
 
     public static void AssertShown(StateMachine.STATE state) => Assert.Equal(new[] { state }, Shown());

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameScene;
 using static Launch;
 using FLAVOUR = Dessert.FLAVOUR;
 using STATE = StateMachine.STATE;

@@ -4,6 +4,7 @@ using System.Reflection;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static GameScene;
 using static Launch;
 using STATE = StateMachine.STATE;
 
