@@ -34,14 +34,14 @@ public class Data
     public void Save()
     {
         string data = JsonConvert.SerializeObject(this);
-        File.WriteAllText("data.json", data);
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "data.json"), data);
     }
 
     static Data Load()
     {
-        if (File.Exists("data.json"))
+        if (File.Exists(Path.Combine(Application.persistentDataPath, "data.json")))
         {
-            return JsonConvert.DeserializeObject<Data>(File.ReadAllText("data.json"));
+            return JsonConvert.DeserializeObject<Data>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "data.json")));
         }
 
         return new Data();

@@ -15,7 +15,7 @@ public class FlavourZone : MonoBehaviour
     {
         dessert.Flavour = flavour;
 
-        material.SetColor("_Color", Dessert.GetFlavourColor(flavour) - new Color(0.1f, 0.1f, 0.1f, 1));
+        material.SetColor("_Color", Dessert.GetFlavourColor(flavour) - new Color(0.1f, 0.1f, 0.1f, 0));
         material.SetColor("_ShapeColor", Dessert.GetFlavourColor(flavour));
     }
 

@@ -29,9 +29,9 @@ public class StateInit : Process
 
        
 
-        iTween.RotateFrom(Caps3, iTween.Hash("z", Caps3.transform.rotation.z - 250, "easeType", "easeOutQuart", "time", 2f));
-        iTween.RotateFrom(Donut, iTween.Hash("z", Donut.transform.rotation.z + 250, "easeType", "easeOutQuart", "time", 5f));
-        iTween.RotateFrom(Caps1, iTween.Hash("z", Donut.transform.rotation.z +100, "easeType", "easeOutQuart", "time", 3f));
+        iTween.RotateFrom(Caps3, iTween.Hash("z", Caps3.transform.eulerAngles.z - 250, "easeType", "easeOutQuart", "time", 2f));
+        iTween.RotateFrom(Donut, iTween.Hash("z", Donut.transform.eulerAngles.z + 250, "easeType", "easeOutQuart", "time", 5f));
+        iTween.RotateFrom(Caps1, iTween.Hash("z", Caps1.transform.eulerAngles.z +100, "easeType", "easeOutQuart", "time", 3f));
 
         Debug.Log("currentLevel = " + Data.Instance.currentLevel);
         Data.Instance.currentLevel++;

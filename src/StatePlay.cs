@@ -118,6 +118,7 @@ public class StatePlay : Process
         capsule.transform.eulerAngles = new Vector3(0, 90, 0);
         plateSystem.transform.position = plateOrigin.transform.position;
         this.time = this.MaxTime;
+        ClockFill.color = Color.white;
         // Walking children from the end keeps every GetChild index in range while the plates are
         // emptied.
         for (int i = Plates.Length - 1; i >= 0; i--)

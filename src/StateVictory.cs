@@ -34,10 +34,9 @@ public class StateVictory : Process
             "easetype", iTween.EaseType.easeOutBounce
             ));
 
-        // rotation.z is a quaternion component between -1 and 1, so the start angle is about -200
-        // degrees.
+        // Starts 200 degrees before its own angle.
         iTween.RotateFrom(CapsBtn, iTween.Hash(
-            "z", CapsBtn.transform.rotation.z - 200,
+            "z", CapsBtn.transform.eulerAngles.z - 200,
             "easeType", iTween.EaseType.easeOutQuart,
             "time", 2f
 

@@ -203,6 +203,12 @@ namespace UnityEngine
         public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
     }
 
+    /// <summary>Where a built game may keep files between launches: a folder beside the host program, made on first use.</summary>
+    public static class Application
+    {
+        public static string persistentDataPath => System.IO.Directory.CreateDirectory(System.IO.Path.Combine(AppContext.BaseDirectory, "PersistentData")).FullName;
+    }
+
     public static class Resources
     {
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();

@@ -336,6 +336,6 @@ public class PlayTests
         Assert.Equal(Dessert.GetFlavourColor(FLAVOUR.STRAWBERRY), zone.material.GetColor("_ShapeColor"));
         zone.SetFlavour(FLAVOUR.MINT);
         Assert.Equal(Dessert.GetFlavourColor(FLAVOUR.MINT), zone.material.GetColor("_ShapeColor"));
-        Assert.Equal(Dessert.GetFlavourColor(FLAVOUR.MINT) - new Color(0.1f, 0.1f, 0.1f, 1), zone.material.GetColor("_Color"));
+        Assert.Equal(Dessert.GetFlavourColor(FLAVOUR.MINT) - new Color(0.1f, 0.1f, 0.1f, 0), zone.material.GetColor("_Color"));
     }
 }

@@ -13,12 +13,13 @@ public class ScreenTests
     [Fact]
     public void LaunchShowsTheIntroAndCountsLaunchesInData()
     {
-        File.WriteAllText("data.json", "{\"currentLevel\":4}");
+        var file = Path.Combine(Application.persistentDataPath, "data.json");
+        File.WriteAllText(file, "{\"currentLevel\":4}");
         typeof(Data).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Game();
         AssertShown(STATE.INIT);
         Assert.Equal(RenderMode.ScreenSpaceCamera, Screen<StateInit>().GetComponent<Canvas>().renderMode);
-        Assert.Equal(5, (int)JObject.Parse(File.ReadAllText("data.json"))["currentLevel"]);
+        Assert.Equal(5, (int)JObject.Parse(File.ReadAllText(file))["currentLevel"]);
         Assert.Equal(Vector3.zero, Find("Logo").transform.localScale);
         Assert.Equal(25f, Find("Donut").transform.position.y, 2);
         Host.Run(5.1f);
