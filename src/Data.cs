@@ -31,17 +31,19 @@ public class Data
         
     }
 
+    static string FilePath => Path.Combine(Application.persistentDataPath, "data.json");
+
     public void Save()
     {
         string data = JsonConvert.SerializeObject(this);
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "data.json"), data);
+        File.WriteAllText(FilePath, data);
     }
 
     static Data Load()
     {
-        if (File.Exists(Path.Combine(Application.persistentDataPath, "data.json")))
+        if (File.Exists(FilePath))
         {
-            return JsonConvert.DeserializeObject<Data>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "data.json")));
+            return JsonConvert.DeserializeObject<Data>(File.ReadAllText(FilePath));
         }
 
         return new Data();
