@@ -133,9 +133,9 @@ public class StatePlay : Process
         // Passes the same list instance to the victory screen, so both show the same objectives.
         objectives = Levels.Instance.Level[CurrentLevel].ObjectiveList;
         VictoryScreen.objectives = objectives;
-        foreach (var go in Arena)
+        foreach (Transform tr in Arena)
         {
-            Destroy(((Transform)go).gameObject);
+            Destroy(tr.gameObject);
         }
         GameObject goLevel = Instantiate(Levels.Instance.Level[CurrentLevel].LevelPrefab, Arena);
 
@@ -354,9 +354,9 @@ public class StatePlay : Process
     /// </summary>
     void RefreshObjectives()
     {
-        foreach (var go in ObjectiveContent)
+        foreach (Transform tr in ObjectiveContent)
         {
-            Destroy(((Transform)go).gameObject);
+            Destroy(tr.gameObject);
         }
 
         foreach (Level.Objective o in objectives)

@@ -121,9 +121,9 @@ public class StateVictory : Process
 
     void RefreshObjectives()
     {
-        foreach (var go in ObjectiveContent)
+        foreach (Transform tr in ObjectiveContent)
         {
-            Destroy(((Transform)go).gameObject);
+            Destroy(tr.gameObject);
         }
 
         foreach (Level.Objective o in objectives)
