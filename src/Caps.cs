@@ -58,7 +58,7 @@ public class Caps : MonoBehaviour
         sfxSource2.Play();
         Debug.Log("boom cookie");
         crunchy.SetActive(true);
-        iTween.ScaleFrom(crunchy, iTween.Hash("scale", new Vector3(0, 0, 0), "delay", 0.5f, "time", 0.5f, "easetype", "easeOutBounce"));
+        iTween.ScaleFrom(crunchy, iTween.Hash("scale", Vector3.zero, "delay", 0.5f, "time", 0.5f, "easetype", "easeOutBounce"));
         yield return new WaitForSeconds(2);
         crunchy.SetActive(false);
         playingsound = false;
@@ -78,7 +78,7 @@ public class Caps : MonoBehaviour
         }
         sticky.SetActive(true);
 
-        iTween.ScaleFrom(sticky, iTween.Hash("scale", new Vector3(0, 0, 0), "delay", 0.5f, "time", 0.5f, "easetype", "easeOutBounce"));
+        iTween.ScaleFrom(sticky, iTween.Hash("scale", Vector3.zero, "delay", 0.5f, "time", 0.5f, "easetype", "easeOutBounce"));
         yield return new WaitForSeconds(1);
         sticky.SetActive(false);
         playingsound = false;

@@ -36,7 +36,7 @@ public class Donut : MonoBehaviour
         material = new Material(renderer.material);
         renderer.material = material;
 
-        iTween.ScaleFrom(donut, iTween.Hash("scale", new Vector3(0, 0, 0), "delay", 0.1f, "time", 0.5f, "easetype", "easeOutBounce"));
+        iTween.ScaleFrom(donut, iTween.Hash("scale", Vector3.zero, "delay", 0.1f, "time", 0.5f, "easetype", "easeOutBounce"));
 
         SetFlavour(Dessert.FLAVOUR.NONE);
         SetTopping(Dessert.TOPPING.NONE);

@@ -19,8 +19,8 @@ public class StateInit : Process
     // Start is called before the first frame update
     void Start()
     {
-        iTween.ScaleFrom(Logo, iTween.Hash("scale", new Vector3(0, 0, 0), "delay", duration, "time", .5f, "easetype", "easeOutBounce"));
-        iTween.ScaleFrom(Play, iTween.Hash("scale", new Vector3(0, 0, 0), "delay", duration, "time", .5f, "easetype", "easeOutBounce"));
+        iTween.ScaleFrom(Logo, iTween.Hash("scale", Vector3.zero, "delay", duration, "time", .5f, "easetype", "easeOutBounce"));
+        iTween.ScaleFrom(Play, iTween.Hash("scale", Vector3.zero, "delay", duration, "time", .5f, "easetype", "easeOutBounce"));
 
         iTween.MoveFrom(Donut, iTween.Hash("y", Donut.transform.position.y + 25, "easeType", "easeOutQuart", "time", .7f));
         iTween.MoveFrom(Caps1, iTween.Hash("y", Caps1.transform.position.y + 25, "easeType", "easeOutQuart", "time", .9f));
@@ -47,7 +47,7 @@ public class StateInit : Process
     public void OnClickStart()
     {
         iTween.MoveTo(crunch, iTween.Hash("y", crunch.transform.position.y + 4, "easeType", "easeOutQuint", "time", 0.5));
-        iTween.ScaleTo(crunch, iTween.Hash("scale", new Vector3(0, 0, 0), "delay", duration, "time", .5f, "easetype", "easeInBounce"));
+        iTween.ScaleTo(crunch, iTween.Hash("scale", Vector3.zero, "delay", duration, "time", .5f, "easetype", "easeInBounce"));
         Invoke("NextScreen", 1.5f);
     }
 

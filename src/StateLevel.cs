@@ -15,7 +15,7 @@ public class StateLevel : Process
     Destroy(tr.gameObject);
    }
 
-   for(int i = 0; i < 10; i++)
+   for(int i = 0; i < completed.Length; i++)
    {
     var inst = Instantiate(cellLevelPrefab, cellContent);
     inst.Refresh(i, completed[i]);

@@ -253,7 +253,7 @@ public class StatePlay : Process
         }
         bonusIm[number].SetActive(true);
         iTween.ScaleFrom(bonusIm[number], iTween.Hash(
-            "scale", new Vector3(0, 0, 0),
+            "scale", Vector3.zero,
             "delay", 0.5f,
             "time", 0.5f,
             "easetype", iTween.EaseType.easeOutBounce

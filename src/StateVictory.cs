@@ -28,7 +28,7 @@ public class StateVictory : Process
     void Start()
     {
         iTween.ScaleFrom(Victory, iTween.Hash(
-            "scale", new Vector3(0, 0, 0),
+            "scale", Vector3.zero,
             "delay", 0.5f,
             "time", 0.2f,
             "easetype", iTween.EaseType.easeOutBounce
