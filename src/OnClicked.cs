@@ -24,7 +24,7 @@ public class OnClicked : MonoBehaviour
     {
         if (alarm < Time.time && IsClicked == true)
         {
-            alarm = Time.time + delay + UnityEngine.Random.value;
+            alarm = Time.time + delay + Random.value;
             IsClicked = false;
         }
     }
