@@ -65,7 +65,7 @@ public class Caps : MonoBehaviour
     }
 
 
-    public  System.Collections.IEnumerator OnImpactPie()
+    public  IEnumerator OnImpactPie()
     {
         sfxSource2.clip = stick;
         sfxSource2.Play();
